@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ExampleButtonsController : MonoBehaviour
+{
+    public Button PlayButton;
+
+    public void onPlayButtonPressed()
+    {
+        PlayerPrefs.SetInt("NextAd", PlayerPrefs.GetInt("NextAd") - 1);
+    }
+
+    void Update()
+    {
+
+    }
+}

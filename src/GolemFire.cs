@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GolemFire : Enemy
+{
+    public override void SurpriseAttack(Player player)
+    {
+		player.health -= 100;
+    }
+}
