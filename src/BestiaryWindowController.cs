@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using Pathfinding.Serialization.JsonFx;
 using Polenter.Serialization;
 using UnityEngine;
 using System.Linq;

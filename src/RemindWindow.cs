@@ -31,6 +31,7 @@ public class RemindWindow : GameWindow
         if (isCounting)
         {
             TimeToNextRemind += Time.deltaTime; 
+            if (TimeToNextRemind >= RemindTimeInSeconds && !isShowed) ShowWindow();
         }
     }
 

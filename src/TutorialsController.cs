@@ -1,6 +1,4 @@
-using Assets.Scripts.Res;
 using System.Resources;
-using Assets.Scripts.Res.Languages;
 
 using UnityEngine;
 using UnityEngine.UI;

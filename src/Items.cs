@@ -1,0 +1,11 @@
+public enum Items
+{
+    Gold,
+    Attack,
+    Defence,
+    Health,
+    Experience,
+    GreenKey,
+    BlueKey,
+    SilverKey
+}
