@@ -57,6 +57,11 @@ namespace UnityEngine
 			return Engine.SceneObjects().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Engine.SceneObjects().SelectMany(go => go.components).OfType<T>().ToArray();
+		}
+
 		internal object ShallowCopy() { return MemberwiseClone(); }
 	}
 

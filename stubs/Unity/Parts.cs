@@ -61,7 +61,11 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; }
+		public void Play()
+		{
+			if (clip != null && !isPlaying) Debug.Log("Music: " + clip.name);
+			isPlaying = true;
+		}
 		public void Stop() { isPlaying = false; }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }

@@ -1,0 +1,106 @@
+/*
+ * The persistent Global object and the "MainMenu" scene, built from the game's components with
+ * their inspector values and with each button wired to its handler, as the scene would hold them.
+ */
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class MainMenuScene
+{
+	public static Global CreateGlobal(string leaderboardUrl)
+	{
+		var go = new GameObject("Global", typeof(Global), typeof(FadeInOut), typeof(AudioSource), typeof(MusicController), typeof(Leaderboard), typeof(PurchaseStoreController));
+		var global = go.GetComponent<Global>();
+		global.fader = go.GetComponent<FadeInOut>();
+		global.fader.fadeTimeInSeconds = 0.3f;
+		global.fader.canvasGroup = Ui.Make("Fade", go.transform, typeof(CanvasGroup)).GetComponent<CanvasGroup>();
+		global.fader.canvasGroup.alpha = 0f;
+		global.musicController = go.GetComponent<MusicController>();
+		global.musicController.fadeTimeInSeconds = 1f;
+		global.musicController.backgroundMusics = Assets.LevelSetSuffixes.Select(s => new AudioClip("Gameplay Music" + s)).ToArray();
+		global.leaderboard = go.GetComponent<Leaderboard>();
+		Ui.Set(global.leaderboard, "_appUrl", leaderboardUrl);
+		Ui.Set(global.leaderboard, "_tableName", "highscores");
+		return global;
+	}
+
+	public static void Build()
+	{
+		var canvas = Ui.Make("Canvas", null).transform;
+		var menu = Ui.Make("MenuController", canvas, typeof(AudioSource), typeof(MenuController)).GetComponent<MenuController>();
+
+		var menuWindow = Ui.Make("Menu", canvas, typeof(MenuWindow)).GetComponent<MenuWindow>();
+		var nameWindow = Window("EnterYourName", canvas);
+		var loadWindow = Window("LoadStory", canvas);
+		var leaderboardWindow = Window("Leaderboard", canvas);
+		var creditsWindow = Window("Credits", canvas);
+		menu.startingWindow = menu.menuWindow = menuWindow;
+		menu.creditsWindow = creditsWindow;
+
+		Ui.Label("Title", menuWindow.transform, "The Tower");
+		Ui.Button("NewStory", menuWindow.transform, () => { menu.PlayButtonSound(); menu.ChangeWindow(nameWindow); });
+		Ui.Button("LoadStory", menuWindow.transform, () => { menu.PlayButtonSound(); menu.ChangeWindow(loadWindow); });
+		Ui.Button("Leaderboard", menuWindow.transform, () => { menu.ChangeWindow(leaderboardWindow); Global.instance.leaderboard.QueryItemsByHighscore(); });
+		Ui.Button("Credits", menuWindow.transform, () => menu.ChangeWindow(creditsWindow));
+		Ui.Button("Rate", menuWindow.transform, menu.OpenRate);
+		Ui.Button("Like", menuWindow.transform, menu.OpenLike);
+		Ui.Button("Youtube", menuWindow.transform, menu.OpenYoutube);
+		menu.buyFullVersionButton = Ui.Button("FullVersion", menuWindow.transform, menu.PurchaseFullVersion).gameObject;
+		menu.buySMSButton = Ui.Button("FullVersionBySms", menuWindow.transform, menu.PurchaseFullVersion).gameObject;
+
+		Ui.Label("Prompt", nameWindow.transform, "Enter your name");
+		menu.nickImpuField = Ui.Field("Nick", nameWindow.transform);
+		Ui.Button("Start", nameWindow.transform, menu.StartBtn_Click);
+		Ui.Button("Back", nameWindow.transform, () => menu.ChangeWindow(menuWindow));
+
+		var slots = Ui.Make("Slots", loadWindow.transform, typeof(LoadGameController)).GetComponent<LoadGameController>();
+		menu.loadGameController = slots;
+		slots.loadGameButtonPrefab = Engine.Asset(LoadGameButtonPrefab);
+		slots.DeleteSaveScreen = Ui.Make("DeleteSaveScreen", loadWindow.transform);
+		Ui.Label("Question", slots.DeleteSaveScreen.transform, "Delete this story?");
+		Ui.Button("Yes", slots.DeleteSaveScreen.transform, () => { slots.DeleteSlot(); slots.DeleteSaveScreen.SetActive(false); });
+		Ui.Button("No", slots.DeleteSaveScreen.transform, () => slots.DeleteSaveScreen.SetActive(false));
+		slots.DeleteSaveScreen.SetActive(false);
+		Ui.Button("Back", loadWindow.transform, () => menu.ChangeWindow(menuWindow));
+
+		var leaderboard = Global.instance.leaderboard;
+		Ui.Button("ByScore", leaderboardWindow.transform, leaderboard.QueryItemsByHighscore);
+		Ui.Button("ByTime", leaderboardWindow.transform, leaderboard.QueryItemsByTime);
+		Ui.Make("Ranks", leaderboardWindow.transform, typeof(RankListGenerator)).GetComponent<RankListGenerator>().rankPlayerPrefab = Engine.Asset(RankPlayerPrefab);
+		Ui.Button("Back", leaderboardWindow.transform, () => menu.ChangeWindow(menuWindow));
+
+		Ui.Label("Thanks", creditsWindow.transform, "Thank you for playing! Made by the tower's builders.");
+		Ui.Button("Back", creditsWindow.transform, () => menu.ChangeWindow(menuWindow));
+
+		menu.UpdatePurchaseButtons();
+	}
+
+	private static MenuWindow Window(string name, Transform canvas)
+	{
+		var window = Ui.Make(name, canvas, typeof(MenuWindow)).GetComponent<MenuWindow>();
+		var group = window.GetComponent<CanvasGroup>();
+		group.alpha = 0f;
+		group.blocksRaycasts = false;
+		return window;
+	}
+
+	private static GameObject LoadGameButtonPrefab()
+	{
+		var slot = Ui.Make("LoadGameButton", null, typeof(LoadGameButton)).GetComponent<LoadGameButton>();
+		slot.nameText = Ui.Label("Name", slot.transform, "");
+		Ui.Button("Load", slot.transform, slot.LoadGame);
+		Ui.Button("Delete", slot.transform, slot.DeleteGame);
+		return slot.gameObject;
+	}
+
+	private static RankPlayer RankPlayerPrefab()
+	{
+		var row = Ui.Make("RankPlayer", null, typeof(RankPlayer)).GetComponent<RankPlayer>();
+		row.indexText = Ui.Label("Index", row.transform, "");
+		row.nickText = Ui.Label("Nick", row.transform, "");
+		row.scoreText = Ui.Label("Score", row.transform, "");
+		row.timeText = Ui.Label("Time", row.transform, "");
+		return row;
+	}
+}
