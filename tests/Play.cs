@@ -34,6 +34,18 @@ public class Play : IDisposable
 		return Run("click NewStory", "type Nick " + nick, "click Start", "wait 1.5", "click OK");
 	}
 
+	// Puts a map resource on the level the way a saved level brings it back.
+	public void Place(string resource, int x, int y)
+	{
+		var placed = new MapState.Resource { Name = resource, PositionX = x, PositionY = y };
+		Game.map.RestoreState(new MapState { Objects = new System.Collections.Generic.List<MapState.Resource> { placed } });
+		Engine.Frame();
+	}
+
+	public string Save(string file) { return File.ReadAllText(Path.Combine(Saves, file)); }
+
+	public (int, int) Cell { get { return ((int)Math.Round(Hero.transform.position.x), (int)Math.Round(-Hero.transform.position.y)); } }
+
 	public GameController Game { get { return UnityEngine.Object.FindObjectOfType<GameController>(); } }
 	public Player Hero { get { return Game.player; } }
 
