@@ -34,9 +34,11 @@ public static class Assets
 		Engine.Asset(() =>
 		{
 			RegisterTilesets();
+			RegisterPromotions();
 			RegisterMapPrefabs();
 			PlayerPrefab = MakePlayer();
 			PopupPrefab = MakePopup();
+			Resources.Register("Ads", MainMenuScene.AdsPrefab());
 			return 0;
 		});
 	}
@@ -57,6 +59,19 @@ public static class Assets
 			}
 		}
 		foreach (var sheet in sheets) Resources.Register(sheet.Key, Sprites(sheet.Key, sheet.Value));
+	}
+
+	// The other games' icons and ads, for those that AppsData lists as available.
+	private static void RegisterPromotions()
+	{
+		for (int game = 0; game < AppsData.gamesInfo.Length; game++)
+		{
+			if (!AppsData.IsAppAvailable(game)) continue;
+			string name = AppsData.gamesInfo[game].name;
+			Resources.Register("Icons/" + name + "Icon", new Sprite(name + "Icon"));
+			Resources.Register(name + "Landscape", new Sprite(name + "Landscape"));
+			Resources.Register(name + "Portrait", new Sprite(name + "Portrait"));
+		}
 	}
 
 	private static GameObject MapObject(string name, string tag, params Type[] types)

@@ -20,7 +20,7 @@ public static class Host
 
 	public static string Scene { get; private set; }
 
-	public static void Start(string saveFolder, SystemLanguage language, string leaderboardUrl)
+	public static void Start(string saveFolder, SystemLanguage language, string leaderboardUrl, string scene = "MainMenu")
 	{
 		Engine.Reset();
 		Application.persistentDataPath = saveFolder;
@@ -34,8 +34,9 @@ public static class Host
 		Assets.Register();
 		Engine.scenes["MainMenu"] = () => { Scene = "MainMenu"; MainMenuScene.Build(); };
 		Engine.scenes["Gameplay"] = () => { Scene = "Gameplay"; GameplayScene.Build(); };
+		Engine.scenes["AdsExample"] = () => { Scene = "AdsExample"; MainMenuScene.BuildAdsExample(); };
 		Engine.Build(() => MainMenuScene.CreateGlobal(leaderboardUrl));
-		UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
 		Engine.LoadPendingScene();
 		Engine.Frame();
 	}
@@ -85,7 +86,7 @@ public static class Host
 				Input.Hold(KeyCode.Escape, true);
 				Engine.Frame();
 				Input.Release();
-				Engine.Frame();
+				Engine.Wait(0.5f);
 				break;
 			case "wait":
 				Engine.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
@@ -120,7 +121,7 @@ public static class Host
 	// Answers of the table server come in on the loop; wait a little for those asked for.
 	private static void WaitForAnswers()
 	{
-		for (int i = 0; i < 100 && (Engine.HasPosted || System.Threading.ThreadPool.PendingWorkItemCount > 0); i++)
+		for (int i = 0; i < 250 && Engine.Waiting; i++)
 		{
 			System.Threading.Thread.Sleep(20);
 			Engine.Frame();
@@ -143,7 +144,8 @@ public static class Host
 		{
 			var window = t.GetComponent<GameWindow>();
 			var group = t.GetComponent<CanvasGroup>();
-			if (!t.gameObject.activeInHierarchy || window != null && !window.isShowed || group != null && group.alpha <= 0f) return false;
+			bool away = t.GetComponent<NewRecordWindow>() != null && t.position.x >= 20f;
+			if (!t.gameObject.activeInHierarchy || away || window != null && !window.isShowed || group != null && group.alpha <= 0f) return false;
 		}
 		return true;
 	}
@@ -163,7 +165,7 @@ public static class Host
 		{
 			screen.AppendLine("   popup: " + popup.valueText.text + (popup.itemIcon.sprite != null && popup.itemIcon.color.a > 0 ? " " + popup.itemIcon.sprite.name : ""));
 		}
-		var windows = Object.FindObjectsOfType<Transform>().Where(t => (t.GetComponent<GameWindow>() != null || t.GetComponent<MenuWindow>() != null || t.name == "DeleteSaveScreen") && Visible(t));
+		var windows = Object.FindObjectsOfType<Transform>().Where(t => (t.GetComponent<GameWindow>() != null || t.GetComponent<MenuWindow>() != null || t.name == "DeleteSaveScreen" || t.GetComponent<NewRecordWindow>() != null || t.GetComponent<Marketing.CrossPromotion>() != null || t.name == "Canvas" && Scene == "AdsExample") && Visible(t));
 		foreach (var window in windows)
 		{
 			screen.AppendLine("[" + window.name + "] " + string.Join("  ", Describe(window).Where(s => s != "")));
@@ -176,10 +178,12 @@ public static class Host
 		foreach (Transform child in window)
 		{
 			if (!child.gameObject.activeInHierarchy || child.name == "DeleteSaveScreen") continue;
-			if (child.GetComponent<Button>() != null) yield return "<" + child.name + string.Concat(Describe(child).Select(s => " " + s)) + ">";
+			var image = child.GetComponent<Image>();
+			string picture = image != null && image.sprite != null ? "(" + image.sprite.name + ")" : "";
+			if (child.GetComponent<Button>() != null) yield return "<" + child.name + string.Concat(Describe(child).Prepend(picture).Where(s => s != "").Select(s => " " + s)) + ">";
 			else if (child.GetComponent<Text>() != null) yield return child.GetComponent<Text>().text;
 			else if (child.GetComponent<InputField>() != null) yield return child.name + ": [" + child.GetComponent<InputField>().text + "]";
-			else if (child.GetComponent<Image>() != null && child.GetComponent<Image>().sprite != null) yield return "(" + child.GetComponent<Image>().sprite.name + ")";
+			else if (picture != "") yield return picture;
 			else foreach (var line in Describe(child)) yield return line;
 		}
 	}

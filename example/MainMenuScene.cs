@@ -69,11 +69,51 @@ public static class MainMenuScene
 		Ui.Button("ByTime", leaderboardWindow.transform, leaderboard.QueryItemsByTime);
 		Ui.Make("Ranks", leaderboardWindow.transform, typeof(RankListGenerator)).GetComponent<RankListGenerator>().rankPlayerPrefab = Engine.Asset(RankPlayerPrefab);
 		Ui.Button("Back", leaderboardWindow.transform, () => menu.ChangeWindow(menuWindow));
+		var test = Ui.Make("TestLeaderboard", leaderboardWindow.transform, typeof(TestLeaderboard)).GetComponent<TestLeaderboard>();
+		test.leaderboard = leaderboard;
+		Ui.Button("NewRecord", test.transform, test.NewRecordButton);
+		Ui.Button("LowRecord", test.transform, test.LowRecordButton);
+		test.newRecordWindow = Ui.Make("NewRecordWindow", canvas, typeof(NewRecordWindow));
+		Ui.Label("Title", test.newRecordWindow.transform, "New record! Enter your name");
+		var nick = Ui.Field("RecordNick", test.newRecordWindow.transform);
+		Ui.Button("SetNick", test.newRecordWindow.transform, () => leaderboard.SetNewNick(nick.text));
+		Ui.Button("Insert", test.newRecordWindow.transform, test.InsertNewRecord);
+		Ui.Button("Hide", test.newRecordWindow.transform, test.HideNewRecordWindow);
 
 		Ui.Label("Thanks", creditsWindow.transform, "Thank you for playing! Made by the tower's builders.");
 		Ui.Button("Back", creditsWindow.transform, () => menu.ChangeWindow(menuWindow));
 
+		Ui.Make("CrossPromotion", menuWindow.transform, typeof(CrossPromotionButton)).GetComponent<CrossPromotionButton>().actualGame = Games.dark_tower;
+		var ad = Ui.Make("LocalizedAd", menuWindow.transform, typeof(Image), typeof(LotteryLocalizedAdsScript)).GetComponent<LotteryLocalizedAdsScript>();
+		ad.LocalizedAds = Assets.Sprites("localized ad", 5);
+		ad.gameObject.AddComponent<Button>().onClick.AddListener(ad.OnClickInAd);
+
 		menu.UpdatePurchaseButtons();
+	}
+
+	// The ads plug-in's example scene: a level that shows an ad after some plays, the play button
+	// that counts them, and the panel that rates and likes (it clears the preferences on waking).
+	public static void BuildAdsExample()
+	{
+		var canvas = Ui.Make("Canvas", null).transform;
+		new GameObject("ExampleLevel", typeof(ExampleLevelController));
+		var buttons = Ui.Make("ExampleButtons", canvas, typeof(ExampleButtonsController)).GetComponent<ExampleButtonsController>();
+		buttons.PlayButton = Ui.Button("Play", canvas, buttons.onPlayButtonPressed);
+		var remover = Ui.Make("ExampleAdsRemover", canvas, typeof(ExampleAdsRemover)).GetComponent<ExampleAdsRemover>();
+		remover.actualGame = Games.dark_tower;
+		remover.textField = Ui.Label("Text", remover.transform, "Rate and like the game to play without ads.");
+		remover.rateButton = Ui.Button("Rate", remover.transform, remover.RateGame).gameObject;
+		remover.likeButton = Ui.Button("Like", remover.transform, remover.LikeGame).gameObject;
+	}
+
+	public static GameObject AdsPrefab()
+	{
+		var ads = Ui.Make("Ads", null, typeof(Marketing.CrossPromotion));
+		var promotion = ads.GetComponent<Marketing.CrossPromotion>();
+		promotion.actualGame = Games.dark_tower;
+		promotion.adImage = Ui.Button("Ad", ads.transform, promotion.onAdButtonPressed).gameObject.GetComponent<Image>();
+		Ui.Button("CloseAd", ads.transform, promotion.closeAd);
+		return ads;
 	}
 
 	private static MenuWindow Window(string name, Transform canvas)

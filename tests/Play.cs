@@ -15,11 +15,11 @@ public class Play : IDisposable
 	public readonly string Saves = Path.Combine(Path.GetTempPath(), "tower-tests-" + Guid.NewGuid());
 	public readonly StringWriter Output = new StringWriter();
 
-	public Play(SystemLanguage language = SystemLanguage.English, string leaderboardUrl = "http://127.0.0.1:9/")
+	public Play(SystemLanguage language = SystemLanguage.English, string leaderboardUrl = "http://127.0.0.1:9/", string scene = "MainMenu")
 	{
 		Console.SetOut(Output);
 		Debug.output = Output.WriteLine;
-		Host.Start(Saves, language, leaderboardUrl);
+		Host.Start(Saves, language, leaderboardUrl, scene);
 	}
 
 	public string Run(params string[] commands)

@@ -48,6 +48,10 @@ public class PurchaseTests
 
 			Assert.Contains("<FullVersion>", play.Run("show"));
 		}
+		using (var play = new Play())
+		{
+			Assert.DoesNotContain("FullVersionBySms", play.Run("show"));
+		}
 	}
 
 	[Fact]

@@ -7,12 +7,8 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 
 var builder = WebApplication.CreateBuilder(args);
-var urls = builder.Configuration["urls"];
-if (string.IsNullOrWhiteSpace(urls))
-    builder.WebHost.UseUrls(urls = "http://127.0.0.1:5080");
-foreach (var u in urls.Split(';', StringSplitOptions.RemoveEmptyEntries))
-    if (!Uri.TryCreate(u.Trim(), UriKind.Absolute, out var uri) || uri.Host != "127.0.0.1")
-        throw new ArgumentException($"Only http://127.0.0.1:<port> URLs are allowed, got '{u}'.");
+if (string.IsNullOrWhiteSpace(builder.Configuration["urls"]))
+    builder.WebHost.UseUrls("http://127.0.0.1:5080");
 
 var app = builder.Build();
 var tables = new Dictionary<string, List<JsonObject>>(StringComparer.OrdinalIgnoreCase);

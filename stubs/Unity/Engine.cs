@@ -46,6 +46,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			toDestroy.Clear();
 			lock (posted) posted.Clear();
+			awaited = 0;
 			scenes.Clear();
 			exceptions.Clear();
 			Resources.registry.Clear();
@@ -72,13 +73,19 @@ namespace UnityEngine
 			return objects.Where(go => go.activeInHierarchy).ToList();
 		}
 
-		/// <summary>Runs an action at the start of the next frame, on the loop's own thread.</summary>
-		public static void Post(Action action)
+		private static int awaited;
+
+		/// <summary>Work outside the loop (an HTTP request) starts; its answer comes back through Answer.</summary>
+		public static void Await() { System.Threading.Interlocked.Increment(ref awaited); }
+
+		/// <summary>Runs the answer's action at the start of the next frame, on the loop's own thread.</summary>
+		public static void Answer(Action action)
 		{
 			lock (posted) posted.Add(action);
+			System.Threading.Interlocked.Decrement(ref awaited);
 		}
 
-		public static bool HasPosted { get { lock (posted) return posted.Count > 0; } }
+		public static bool Waiting { get { lock (posted) return awaited > 0 || posted.Count > 0; } }
 
 		internal static object Call(Object target, string methodName, object value = null)
 		{

@@ -76,7 +76,8 @@ namespace Unity3dAzure.MobileServices
 
 		private void Send<T>(RestRequest request, Action<IRestResponse<T>> callback)
 		{
-			client.ExecuteAsync<T>(request, (response, handle) => Engine.Post(() => callback(response)));
+			Engine.Await();
+			client.ExecuteAsync<T>(request, (response, handle) => Engine.Answer(() => callback(response)));
 		}
 
 		public override string ToString() { return "MobileServiceTable " + name; }
