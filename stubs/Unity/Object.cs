@@ -209,11 +209,6 @@ namespace UnityEngine
 			coroutine.Step();
 			return coroutine;
 		}
-
-		public void StopAllCoroutines()
-		{
-			coroutines.Clear();
-		}
 	}
 
 	public class Transform : Component, IEnumerable
@@ -223,7 +218,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
 
 		public Vector3 position
 		{
@@ -233,7 +227,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
@@ -247,8 +240,6 @@ namespace UnityEngine
 		}
 
 		public Transform GetChild(int index) { return children[index]; }
-
-		public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName); }
 
 		public void SetAsFirstSibling()
 		{

@@ -35,9 +35,8 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id { get; private set; }
-		public ProductType type { get; private set; }
 
-		public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+		public ProductDefinition(string id) { this.id = id; }
 	}
 
 	public class Product
@@ -45,7 +44,7 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition { get; private set; }
 		public bool availableToPurchase { get { return true; } }
 
-		public Product(string id, ProductType type) { definition = new ProductDefinition(id, type); }
+		public Product(string id, ProductType type) { definition = new ProductDefinition(id); }
 	}
 
 	public class ProductCollection
