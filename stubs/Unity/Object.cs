@@ -179,21 +179,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		private bool isEnabled = true;
-
-		public bool enabled
-		{
-			get { return isEnabled; }
-			set
-			{
-				if (isEnabled == value) return;
-				isEnabled = value;
-				if (this is MonoBehaviour behaviour && gameObject.activeInHierarchy && behaviour.awoken)
-				{
-					Engine.Call(this, value ? "OnEnable" : "OnDisable");
-				}
-			}
-		}
+		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
