@@ -197,8 +197,8 @@ public static class GameplayScene
 		remind.remindText = Ui.Label("Text", remind.transform, "");
 		remind.confirmButton = Ui.Button("Confirm", remind.transform, null);
 		remind.confirmButtonText = Ui.Label("Text", remind.confirmButton.transform, "");
-		remind.cancelButton = Ui.Button("Cancel", remind.transform, null);
-		remind.cancelButtonText = Ui.Label("Text", remind.cancelButton.transform, "");
+		remind.cancelButton = Ui.Button("Cancel", remind.transform, remind.HideRemind);
+		remind.cancelButtonText = Ui.Label("Text", remind.cancelButton.transform, "Cancel");
 	}
 
 	private static void Open(GameWindowsController windows, GameWindow window, string buttonName)

@@ -87,8 +87,6 @@ public static class MainMenuScene
 		var ad = Ui.Make("LocalizedAd", menuWindow.transform, typeof(Image), typeof(LotteryLocalizedAdsScript)).GetComponent<LotteryLocalizedAdsScript>();
 		ad.LocalizedAds = Assets.Sprites("localized ad", 5);
 		ad.gameObject.AddComponent<Button>().onClick.AddListener(ad.OnClickInAd);
-
-		menu.UpdatePurchaseButtons();
 	}
 
 	// The ads plug-in's example scene: a level that shows an ad after some plays, the play button

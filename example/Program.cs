@@ -30,7 +30,9 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			Console.WriteLine("> " + line);
-			if (!Host.Run(line)) break;
+			if (!Host.Run(line)) return;
 		}
+		// The end of input is the player closing the game.
+		Host.Run("quit");
 	}
 }

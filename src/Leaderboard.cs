@@ -197,7 +197,7 @@ public class Leaderboard : MonoBehaviour {
 				if(byScore)
 				{
 						// The query counts how many rows beat the candidate: rows with a higher
-						// score when byScore is true, otherwise rows with a longer time. Asking
+						// score when byScore is true, otherwise rows with a shorter time. Asking
 						// for 101 rows lets the caller tell whether 100 or fewer rank above it.
 						// For example, 40 higher scores return 40 rows, which fits within the top
 						// 100.
@@ -205,7 +205,7 @@ public class Leaderboard : MonoBehaviour {
 				}
 				else
 				{
-						filter = string.Format("time gt {0}", score.time);
+						filter = string.Format("time lt {0}", score.time);
 				}
 
 				string order = "score desc";

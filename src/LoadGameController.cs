@@ -194,7 +194,7 @@ public class LoadGameController : MonoBehaviour
 
     public void DeleteSlot()
     {
-        string[] FilesInDirectory = System.IO.Directory.GetFiles(Application.persistentDataPath + "/", LoadStateToDelete.SlotName + "*", System.IO.SearchOption.TopDirectoryOnly);
+        string[] FilesInDirectory = System.IO.Directory.GetFiles(Application.persistentDataPath + "/", LoadStateToDelete.SlotName + "_*", System.IO.SearchOption.TopDirectoryOnly);
 
         for (int i = 0; i < FilesInDirectory.Length;i++)
         {

@@ -34,6 +34,8 @@ public class MenuController : MonoBehaviour
             Global.instance.isShowingCredits = false;
         }
 
+        UpdatePurchaseButtons();
+
     }
 
     bool HaveFullVersion()

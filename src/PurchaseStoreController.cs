@@ -62,6 +62,7 @@ public class PurchaseStoreController : MonoBehaviour, IStoreListener
         {
             PlayerPrefs.SetFloat("FullVersion", 0.5241f);
             PlayerPrefs.Save();
+            FindObjectOfType<MenuController>().UpdatePurchaseButtons();
         }
         else
         {

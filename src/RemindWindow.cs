@@ -31,7 +31,10 @@ public class RemindWindow : GameWindow
         if (isCounting)
         {
             TimeToNextRemind += Time.deltaTime; 
-            if (TimeToNextRemind >= RemindTimeInSeconds && !isShowed) ShowWindow();
+            if (TimeToNextRemind >= RemindTimeInSeconds && !isShowed)
+            {
+                ShowWindow();
+            }
         }
     }
 

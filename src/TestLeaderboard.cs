@@ -52,8 +52,7 @@ public class TestLeaderboard : MonoBehaviour {
 				score2.time = Random.Range(5000, 6000);
 				score2.username = string.Empty;
 
-				// Unlike NewRecordButton, this does not call SetNewScore, so a later insert sends
-				// whichever score was pending before.
+				leaderboard.SetNewScore(score2);
 				leaderboard.OpenNewRecordWindowIfSucces(score2, true, OnCheckNewRecordCompleted);
 				leaderboard.OpenNewRecordWindowIfSucces(score2, false, OnCheckNewRecordCompleted);
 		}

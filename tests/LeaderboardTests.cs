@@ -73,8 +73,10 @@ public class LeaderboardTests
 			Assert.Contains("\"username\":\"Zed\"", server.Get("tables/highscores"));
 			Assert.DoesNotContain("[NewRecordWindow]", screen);
 			Assert.Contains("1  Zed", screen);
+			play.Run("click LowRecord", "type RecordNick Low", "click SetNick", "click Insert");
+			Assert.Matches("\"username\":\"Low\",\"score\":[0-9]{3},", server.Get("tables/highscores"));
 
-			for (int i = 0; i < 101; i++) server.Add("Pro" + i, 5000, 70000);
+			for (int i = 0; i < 101; i++) server.Add("Pro" + i, 5000, 1000);
 			Assert.DoesNotContain("[NewRecordWindow]", play.Run("click LowRecord"));
 		}
 	}

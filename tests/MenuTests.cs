@@ -37,9 +37,11 @@ public class MenuTests
 			SaveAndExit(play);
 			Assert.Contains("[DeleteSaveScreen] Delete this story?", play.Run("click LoadStory", "click Delete"));
 
+			File.WriteAllText(Path.Combine(play.Saves, "SLOT10_PLAYER.dat"), "");
 			var screen = play.Run("click Yes");
 			Assert.DoesNotContain("<Load>", screen);
-			Assert.Empty(Directory.GetFiles(play.Saves, "SLOT1*"));
+			Assert.Empty(Directory.GetFiles(play.Saves, "SLOT1_*"));
+			Assert.True(File.Exists(Path.Combine(play.Saves, "SLOT10_PLAYER.dat")));
 			Assert.DoesNotContain("SLOT1", play.Save("LoadStatesInformations.dat"));
 		}
 	}

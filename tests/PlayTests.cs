@@ -163,7 +163,9 @@ public class PlayTests
 			Assert.Contains("<GreenKeys>1</GreenKeys>", play.Save("SLOT1_PLAYER.dat"));
 			Assert.True(File.Exists(Path.Combine(play.Saves, "DefeatedMonstersList.dat")));
 
-			play.Run("right", "quit");
+			// The player closes the game when the input ends.
+			System.Console.SetIn(new StringReader("click LoadStory\nclick Load\nwait 1.5\nright"));
+			Program.Main(new[] { "--saves", play.Saves });
 			Assert.Contains("<PositionX>5</PositionX>", play.Save("SLOT1_PLAYER.dat"));
 		}
 	}

@@ -12,7 +12,7 @@ public class PurchaseTests
 
 		public PayingStore(IStoreListener listener) { this.listener = listener; }
 
-		public ProductCollection products { get; } = new ProductCollection(new[] { new Product(PurchaseStoreController.inApp500Gold, ProductType.Consumable) });
+		public ProductCollection products { get; } = new ProductCollection(new[] { new Product(PurchaseStoreController.inApp500Gold, ProductType.Consumable), new Product(PurchaseStoreController.inAppFullVersionID, ProductType.NonConsumable) });
 
 		public void InitiatePurchase(Product product) { listener.ProcessPurchase(new PurchaseEventArgs(product)); }
 	}
@@ -38,15 +38,16 @@ public class PurchaseTests
 	}
 
 	[Fact]
-	public void FullVersionUnpaidKeepsItsButtons()
+	public void FullVersionHidesItsButtonsOnlyWhenPaid()
 	{
 		using (var play = new Play(SystemLanguage.Polish))
 		{
 			Assert.Contains("<FullVersionBySms>", play.Run("show"));
-			play.Run("click FullVersion");
-			Object.FindObjectOfType<MenuController>().UpdatePurchaseButtons();
+			Assert.Contains("<FullVersion>", play.Run("click FullVersion"));
 
-			Assert.Contains("<FullVersion>", play.Run("show"));
+			var store = Object.FindObjectOfType<PurchaseStoreController>();
+			store.OnInitialized(new PayingStore(store), null);
+			Assert.DoesNotContain("<FullVersion", play.Run("click FullVersion"));
 		}
 		using (var play = new Play())
 		{

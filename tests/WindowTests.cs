@@ -115,7 +115,9 @@ public class WindowTests
 			Assert.Equal(250, play.Hero.gold);
 			Assert.True(SomethingFor.IsRated());
 
-			Assert.Contains("[RemindWindow] Free experience", play.Run("wait 2.5"));
+			play.Run("menu", "click SaveAndExit", "wait 1", "click LoadStory", "click Load", "wait 1.5");
+			Object.FindObjectOfType<RemindWindow>().RemindTimeInSeconds = 2f;
+			Assert.Matches("\\[RemindWindow\\] Free experience .* <Cancel Cancel>", play.Run("wait 2.5"));
 			Assert.DoesNotContain("[RemindWindow]", play.Run("click Cancel"));
 			play.Run("wait 2.5", "click Confirm");
 			Assert.Equal(250, play.Hero.experience);
