@@ -6,7 +6,6 @@
  * OnMouseDown/Drag/Up/UpAsButton. One call of Frame advances one frame.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -104,7 +103,7 @@ namespace UnityEngine
 			}
 			if (method == null) return null;
 			var parameters = method.GetParameters();
-			object[] args = parameters.Length == 0 ? null : new[] { value == null || parameters[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, parameters[0].ParameterType) };
+			object[] args = parameters.Length == 0 ? null : new[] { value };
 			object result = null;
 			Guard(() => result = method.Invoke(target, args));
 			return result;
@@ -151,7 +150,6 @@ namespace UnityEngine
 			foreach (var behaviour in go.GetComponentsInChildren<MonoBehaviour>())
 			{
 				behaviour.coroutines.Clear();
-				if (behaviour.enabled && behaviour.awoken) Call(behaviour, "OnDisable");
 			}
 		}
 
@@ -164,7 +162,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			List<Action> actions;
 			lock (posted)
 			{
@@ -365,12 +362,6 @@ namespace UnityEngine
 			{
 				var copy = (Array)array.Clone();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
-				return copy;
-			}
-			if (value is IList list && value.GetType().IsGenericType && !(value is Array))
-			{
-				var copy = (IList)Activator.CreateInstance(value.GetType());
-				foreach (var item in list) copy.Add(Remap(item, map));
 				return copy;
 			}
 			return value;

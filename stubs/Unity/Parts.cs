@@ -73,10 +73,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
-		public float aspect = 16f / 9f;
-
-		private Vector3 HalfExtent { get { return new Vector3(orthographicSize * aspect, orthographicSize); } }
+		// Half of what the camera shows: 10 units high at 16:9.
+		private static readonly Vector3 HalfExtent = new Vector3(5f * 16f / 9f, 5f);
 
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime = 0.02f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return unscaledDeltaTime * timeScale; } }
 	}
 
