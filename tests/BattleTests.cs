@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -29,32 +30,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void HeroWinsTakesTheRewardsAndTheEnemyLeavesTheMap()
-	{
-		using (var play = new Play())
-		{
-			play.NewStory();
-			var hero = play.Hero;
-			SetHero(hero);
-			var enemy = Spawn(typeof(Enemy), 50, 0, 20, gold: 30, experience: 40);
-			var battle = play.Game.battleController;
-
-			Assert.True(battle.CanDefeat(enemy));
-			Assert.Equal(1000, hero.health);
-			battle.BeginBattle(enemy);
-			Engine.Frame();
-
-			Assert.Equal(980, hero.health);
-			Assert.Equal(130, hero.gold);
-			Assert.Equal(40, hero.experience);
-			Assert.True(enemy == null);
-			Assert.Null(play.Game.map.GetObject(enemy.PositionOnMap));
-			Assert.Contains("popup: 30 Gold", play.Run("show"));
-		}
-	}
-
-	[Fact]
-	public void TooStrongOrEndlessFightsAreNotStarted()
+	public async Task TooStrongOrEndlessFightsAreNotStarted()
 	{
 		using (var play = new Play())
 		{
@@ -66,7 +42,10 @@ public class BattleTests
 			var unhurt = Spawn(typeof(Ghost), 50, 20, 10);
 
 			Assert.False(battle.CanDefeat(strong));
-			Assert.False(battle.CanDefeat(unhurt));
+			// A fight in which neither side is hurt must give up rather than run on.
+			var endless = Task.Run(() => battle.CanDefeat(unhurt));
+			Assert.Same(endless, await Task.WhenAny(endless, Task.Delay(5000)));
+			Assert.False(await endless);
 			Assert.Equal(1000, hero.health);
 			Assert.Equal(5000, strong.health);
 			Assert.Equal(50, unhurt.health);

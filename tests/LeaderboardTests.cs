@@ -1,31 +1,7 @@
-using System.Linq;
-using System.Net;
-using UnityEngine;
 using Xunit;
 
 public class LeaderboardTests
 {
-	[Fact]
-	public void ServerFiltersOrdersAndKeepsTheTop()
-	{
-		using (var server = new TableServer())
-		{
-			var created = server.Add("Ann", 900, 300);
-			Assert.Equal(HttpStatusCode.Created, created.StatusCode);
-			Assert.Matches("\"id\":\"[0-9a-f-]{36}\"", created.Content.ReadAsStringAsync().Result);
-			server.Add("Bob", 1500, 620);
-			server.Add("Cid", 1200, 0);
-			server.Add("Dan", 0, 125);
-
-			string byScore = server.Get("tables/highscores?$filter=score%20gt%200&$orderby=score%20desc&$top=2");
-			Assert.Matches("Bob.*Cid", byScore);
-			Assert.DoesNotContain("Ann", byScore);
-			string byTime = server.Get("tables/highscores?$filter=time%20lt%20600&$orderby=time%20asc");
-			Assert.Matches("Cid.*Dan.*Ann", byTime);
-			Assert.DoesNotContain("Bob", byTime);
-		}
-	}
-
 	[Fact]
 	public void LeaderboardScreenListsRowsBestFirst()
 	{

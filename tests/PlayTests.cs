@@ -127,6 +127,7 @@ public class PlayTests
 			Assert.Contains("popup: -16 Health", screen);
 			Assert.Equal((984, 5, 5), (play.Hero.health, play.Hero.gold, play.Hero.experience));
 			Assert.Equal((5, 3), play.Cell);
+			Assert.Null(play.Game.map.GetObject(new Vector2(5, 2)));
 			Assert.Contains("<MonsterName>Green Slime</MonsterName>", play.Save("DefeatedMonstersList.dat"));
 		}
 	}
