@@ -121,7 +121,6 @@ public static class Assets
 			enemy.attack = (int)row.Element("Attack");
 			enemy.gold = (int)row.Element("Gold");
 			enemy.experience = (int)row.Element("Experience");
-			enemy.avatarPrefab = new GameObject(resource + " avatar", typeof(BattleAvatar)).GetComponent<BattleAvatar>();
 			if (enemy is Goblin goblin) goblin.stealGoldPercent = (float)row.Element("StealGoldPercent");
 			if (enemy is Wizard wizard) wizard.surpriseAttackDamage = (int)row.Element("SurpriseAttackDamage");
 			Resources.Register("enemies", new Sprite(resource));

@@ -289,7 +289,7 @@ public static class GameplayScene
 		data.inAppType = type;
 		data.informationText = pln == null ? "Not sold by SMS" : "Send an SMS to get " + name + "; the answer brings your code.";
 		data.phoneNumber = pln == null ? "" : "7" + Math.Round(double.Parse(pln, System.Globalization.CultureInfo.InvariantCulture) / 1.23) + "00";
-		data.smsBodyText = pln == null ? "" : "TOWER." + name.ToUpper();
+		data.smsBodyText = pln == null ? "" : name.ToUpper();
 		var inAppButton = button.gameObject.AddComponent<InAppButton>();
 		inAppButton.priceText = Ui.Label("Price", button.transform, usd + "$");
 		return inAppButton;

@@ -38,7 +38,7 @@ public static class MainMenuScene
 		menu.startingWindow = menu.menuWindow = menuWindow;
 		menu.creditsWindow = creditsWindow;
 
-		Ui.Label("Title", menuWindow.transform, "The Tower");
+		Ui.Label("Title", menuWindow.transform, "Menu");
 		Ui.Button("NewStory", menuWindow.transform, () => { menu.PlayButtonSound(); menu.ChangeWindow(nameWindow); });
 		Ui.Button("LoadStory", menuWindow.transform, () => { menu.PlayButtonSound(); menu.ChangeWindow(loadWindow); });
 		Ui.Button("Leaderboard", menuWindow.transform, () => { menu.ChangeWindow(leaderboardWindow); Global.instance.leaderboard.QueryItemsByHighscore(); });

@@ -46,8 +46,6 @@ public static class Ui
 		return window.GetComponent<T>();
 	}
 
-	public static Text[] Texts(params Text[] texts) { return texts; }
-
 	public static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);

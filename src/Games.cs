@@ -3,13 +3,5 @@
  */
 public enum Games
 {
-    icy_jump,
-    cloud_rider,
-    goblin_racer,
-    dark_tower,
-    freddy_adventure,
-    bouncy_birds,
-    trip,
-    caveman_chuck,
-    vege_run
+    dark_tower = 3
 }
