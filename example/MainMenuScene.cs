@@ -90,7 +90,7 @@ public static class MainMenuScene
 	}
 
 	// The ads plug-in's example scene: a level that shows an ad after some plays, the play button
-	// that counts them, and the panel that rates and likes (it clears the preferences on waking).
+	// that counts them, and the panel that rates and likes.
 	public static void BuildAdsExample()
 	{
 		var canvas = Ui.Make("Canvas", null).transform;

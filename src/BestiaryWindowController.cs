@@ -32,7 +32,7 @@ public class BestiaryWindowController : MonoBehaviour
         if (File.Exists(Application.persistentDataPath
                 + "/DefeatedMonstersList.dat"))
         {
-            FileStream file = File.Open(Application.persistentDataPath
+            using FileStream file = File.Open(Application.persistentDataPath
                 + "/DefeatedMonstersList.dat", FileMode.Open);
             SharpSerializer binaryFormatter = Global.CreateSharpSerializer();
             var dataToLoad = (DefeatedMonsters)binaryFormatter.Deserialize(file);

@@ -38,7 +38,7 @@ public class CrossPromotionButton : MonoBehaviour
     string GetIconPromotionPath()
     {
 
-        return "Icons\\" + (AppsData.IsAppAvailable(whichGame) ? AppsData.gamesInfo[whichGame].name : "") + "Icon";
+        return "Icons/" + (AppsData.IsAppAvailable(whichGame) ? AppsData.gamesInfo[whichGame].name : "") + "Icon";
 
     }
 

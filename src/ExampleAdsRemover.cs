@@ -10,8 +10,6 @@ public class ExampleAdsRemover : MonoBehaviour
 
     void Awake()
     {
-        PlayerPrefs.DeleteAll();
-
         if (SomethingFor.IsLiked() && SomethingFor.IsRated())
         {
             Destroy(this.gameObject);

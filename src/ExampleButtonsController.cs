@@ -7,7 +7,7 @@ public class ExampleButtonsController : MonoBehaviour
 
     public void onPlayButtonPressed()
     {
-        PlayerPrefs.SetInt("NextAd", PlayerPrefs.GetInt("NextAd") - 1);
+        PlayerPrefs.SetInt("NextAd", PlayerPrefs.GetInt("NextAd", 5) - 1);
     }
 
     void Update()

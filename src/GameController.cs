@@ -191,7 +191,7 @@ public class GameController : MonoBehaviour
 	
 	private MapState LoadMapState (int level) {
 		if (File.Exists (Application.persistentDataPath + "/" + saveSlot + "_L" + level + ".dat")) {
-			FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_L" + level + ".dat", FileMode.Open);
+			using FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_L" + level + ".dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
 			MapState mapState = serializer.Deserialize (stream) as MapState;
 			stream.Close();
@@ -209,7 +209,7 @@ public class GameController : MonoBehaviour
 
 	private PlayerState LoadPlayerState () {
 		if (File.Exists (Application.persistentDataPath + "/" + saveSlot + "_PLAYER.dat")) {
-			FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_PLAYER.dat", FileMode.Open);
+			using FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_PLAYER.dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
 			PlayerState playerState = (PlayerState)serializer.Deserialize (stream);
 			stream.Close();
@@ -345,7 +345,7 @@ public class GameController : MonoBehaviour
 	}
 	private Highscore LoadHighscore () {
 		if (File.Exists (persistentPath + "/localhighscore.dat")) {
-			FileStream stream = File.Open (persistentPath + "/localhighscore.dat", FileMode.Open);
+			using FileStream stream = File.Open (persistentPath + "/localhighscore.dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
 			Highscore hs = (Highscore)serializer.Deserialize (stream);
             stream.Close();

@@ -131,7 +131,7 @@ public class LoadGameController : MonoBehaviour
 
         if (System.IO.File.Exists(Application.persistentDataPath + "/LoadStatesInformations.dat"))
         {
-            System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/LoadStatesInformations.dat", System.IO.FileMode.Open);
+            using System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/LoadStatesInformations.dat", System.IO.FileMode.Open);
             LoadGameInformation deserialized;
 
             var serializer = Global.CreateSharpSerializer();

@@ -75,7 +75,8 @@ public class Map : MonoBehaviour
 
                 if (t != null &&
                     t.tag != "StairsUp" &&
-                    t.tag != "StairsDown"
+                    t.tag != "StairsDown" &&
+                    t.tag != "Merchant"
                     )
                 {
                     var resource = new MapState.Resource();

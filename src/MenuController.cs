@@ -162,7 +162,7 @@ public class MenuController : MonoBehaviour
     private void Update()
     {
 
-        if (Input.GetButton("Menu"))
+        if (Input.GetButtonDown("Menu"))
         {
 
 

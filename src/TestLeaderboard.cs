@@ -67,9 +67,9 @@ public class TestLeaderboard : MonoBehaviour {
 						List<Highscore> items = response.Data;
 		
 
-						// A count of 100 or fewer means at most 100 rows rank above the candidate,
+						// A count below 100 means fewer than 100 rows rank above the candidate,
 						// so it fits in the top 100.
-						if(items.Count <= 100)
+						if(items.Count < 100)
 						{
 								showNewRecordWinndow = true;
 						}

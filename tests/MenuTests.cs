@@ -25,6 +25,7 @@ public class MenuTests
 			Assert.Equal((4, 9), play.Cell);
 			Assert.Equal(1, play.Hero.GreenKeys);
 			Assert.Null(play.Game.map.GetObject(new Vector2(4, 9)));
+			Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.tag == "Merchant");
 		}
 	}
 
@@ -55,6 +56,12 @@ public class MenuTests
 			var screen = play.Run("menu");
 			Assert.Contains("[Menu]", screen);
 			Assert.DoesNotContain("[Credits]", screen);
+			Assert.False(Application.quitRequested);
+
+			play.Run("click Credits");
+			Input.Hold("Menu", true);
+			Assert.Contains("[Menu]", play.Run("wait 1"));
+			Input.Release();
 			Assert.False(Application.quitRequested);
 			play.Run("menu");
 			Assert.True(Application.quitRequested);
@@ -88,6 +95,7 @@ public class MenuTests
 		}
 		using (var play = new Play(scene: "AdsExample"))
 		{
+			Assert.DoesNotContain("[Ads(Clone)]", play.Run("click Play", "click Play", "click Play", "click Play"));
 			var screen = play.Run("click Play");
 			Assert.Matches("\\[Ads\\(Clone\\)\\] <Ad \\([a-z]+Landscape\\)>", screen);
 			Assert.Equal(0f, Time.timeScale);
@@ -97,6 +105,9 @@ public class MenuTests
 			play.Run("click Rate", "click Like");
 			PlayerPrefs.SetInt("NextAd", 0);
 			Assert.DoesNotContain("[Ads(Clone)]", play.Run("click Play"));
+			UnityEngine.SceneManagement.SceneManager.LoadScene("AdsExample");
+			Assert.DoesNotContain("<Rate>", play.Run("wait 1"));
+			Assert.True(SomethingFor.IsLiked() && SomethingFor.IsRated());
 		}
 	}
 }

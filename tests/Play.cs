@@ -19,7 +19,8 @@ public class Play : IDisposable
 	{
 		Console.SetOut(Output);
 		Debug.output = Output.WriteLine;
-		Host.Start(Saves, language, leaderboardUrl, scene);
+		// A scene that never finishes waking fails here rather than hanging.
+		Assert.True(System.Threading.Tasks.Task.Run(() => Host.Start(Saves, language, leaderboardUrl, scene)).Wait(10000));
 	}
 
 	public string Run(params string[] commands)

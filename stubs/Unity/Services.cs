@@ -110,12 +110,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
-
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -127,7 +121,7 @@ namespace UnityEngine
 	{
 		internal static Dictionary<string, List<Object>> registry = new Dictionary<string, List<Object>>();
 
-		private static string Normalize(string path) { return path.Replace('\\', '/').Trim('/'); }
+		private static string Normalize(string path) { return path.Trim('/'); }
 
 		/// <summary>The host registers assets under a path, as the project's Resources folders would hold them.</summary>
 		public static void Register(string path, params Object[] assets)
