@@ -40,7 +40,6 @@ public class BestiaryWindowController : MonoBehaviour
             {
                 Debug.Log(monsterData);
             }
-            file.Close();
             
             return  dataToLoad;
         }

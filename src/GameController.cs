@@ -194,7 +194,6 @@ public class GameController : MonoBehaviour
 			using FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_L" + level + ".dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
 			MapState mapState = serializer.Deserialize (stream) as MapState;
-			stream.Close();
 			return mapState;
 		}
 		return null;
@@ -212,7 +211,6 @@ public class GameController : MonoBehaviour
 			using FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_PLAYER.dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
 			PlayerState playerState = (PlayerState)serializer.Deserialize (stream);
-			stream.Close();
 			return playerState;
 		}
 		return null;
@@ -348,7 +346,6 @@ public class GameController : MonoBehaviour
 			using FileStream stream = File.Open (persistentPath + "/localhighscore.dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
 			Highscore hs = (Highscore)serializer.Deserialize (stream);
-            stream.Close();
             return hs;
         }
         return null;

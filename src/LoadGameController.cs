@@ -138,8 +138,6 @@ public class LoadGameController : MonoBehaviour
 
             deserialized = (LoadGameInformation)serializer.Deserialize(file);
 
-            file.Close();
-
             return deserialized;
 
         }
