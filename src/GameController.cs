@@ -158,16 +158,16 @@ public class GameController : MonoBehaviour
 
 	private void SpawnPlayer () {
 		if (spawnPoint == "out") {
-			player = (Player)Instantiate (playerPrefab, map.spawnPointOut, Quaternion.identity);
+			player = Instantiate (playerPrefab, map.spawnPointOut, Quaternion.identity);
 		} else {
-			player = (Player)Instantiate (playerPrefab, map.spawnPointIn, Quaternion.identity);
+			player = Instantiate (playerPrefab, map.spawnPointIn, Quaternion.identity);
 		}
 		Debug.Log ("Spawn player");
 		LoadPlayer ();
 	}
 
 	private void SpawnPlayer (PlayerState playerState) {
-		player = (Player)Instantiate(playerPrefab, new Vector3(playerState.PositionX, playerState.PositionY), Quaternion.identity);
+		player = Instantiate(playerPrefab, new Vector3(playerState.PositionX, playerState.PositionY), Quaternion.identity);
 
 	}
 

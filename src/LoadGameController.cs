@@ -30,7 +30,7 @@ public class LoadGameInformation
 
     public static LoadGameInformation Deserialize(string text)
     {
-        System.IO.TextReader reader = new System.IO.StringReader((string)text);
+        System.IO.TextReader reader = new System.IO.StringReader(text);
         System.Xml.Serialization.XmlSerializer deserializer = new System.Xml.Serialization.XmlSerializer(typeof(LoadGameInformation));
         System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Ignore, XmlResolver = null };
         return (LoadGameInformation)deserializer.Deserialize(System.Xml.XmlReader.Create(reader, settings));

@@ -18,7 +18,7 @@ public class PopupController : MonoBehaviour
 
     public void ShowPopup(Vector3 position, int value, Items item)
     {
-        GameObject popupObject = Instantiate(popupPrefab, position + Offset, Quaternion.identity) as GameObject;
+        GameObject popupObject = Instantiate(popupPrefab, position + Offset, Quaternion.identity);
         popupObject.transform.SetParent(transform);
         popupObject.transform.localScale = Vector3.one;
 
@@ -32,7 +32,7 @@ public class PopupController : MonoBehaviour
         if (informationPopupTimer < informationPopupCD) return;
         informationPopupTimer = 0;
 
-        GameObject popupObject = Instantiate(popupPrefab, position + Offset, Quaternion.identity) as GameObject;
+        GameObject popupObject = Instantiate(popupPrefab, position + Offset, Quaternion.identity);
         popupObject.transform.SetParent(transform);
         popupObject.transform.localScale = Vector3.one;
 
@@ -218,7 +218,7 @@ public class PopupController : MonoBehaviour
 
     public void ShowPopup(Transform parenTransform, Vector3 position, int value, Items item)
     {
-        GameObject popupObject = Instantiate(popupPrefab, position + Offset, Quaternion.identity) as GameObject;
+        GameObject popupObject = Instantiate(popupPrefab, position + Offset, Quaternion.identity);
         popupObject.transform.SetParent(parenTransform);
         popupObject.transform.localScale = Vector3.one;
 
