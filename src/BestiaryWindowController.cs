@@ -34,8 +34,8 @@ public class BestiaryWindowController : MonoBehaviour
         {
             using FileStream file = File.Open(Application.persistentDataPath
                 + "/DefeatedMonstersList.dat", FileMode.Open);
-            SharpSerializer binaryFormatter = Global.CreateSharpSerializer();
-            var dataToLoad = (DefeatedMonsters)binaryFormatter.Deserialize(file);
+            SharpSerializer serializer = Global.CreateSharpSerializer();
+            var dataToLoad = (DefeatedMonsters)serializer.Deserialize(file);
             foreach (var monsterData in dataToLoad.MonsterData)
             {
                 Debug.Log(monsterData);
@@ -58,9 +58,9 @@ public class BestiaryWindowController : MonoBehaviour
         FileStream file = File.Create(Application.persistentDataPath
                 + "/DefeatedMonstersList.dat");
 
-        SharpSerializer binaryFormatter = Global.CreateSharpSerializer();
+        SharpSerializer serializer = Global.CreateSharpSerializer();
 
-        binaryFormatter.Serialize(defeatedMonsters, file);
+        serializer.Serialize(defeatedMonsters, file);
         file.Close();
     }
 

@@ -265,7 +265,7 @@ public class GameController : MonoBehaviour
 	{
 		bestiaryWindowController.AddMonsterTooListIfNotDefeated(monsterName);
 	}
-	public bool CanPlayerMove()
+	public bool IsSceneFading()
 	{
 		return Global.instance.fader.state!=FadeInOut.State.Normal;
 	}

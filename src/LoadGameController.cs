@@ -38,11 +38,11 @@ public class LoadGameInformation
 
 
 
-    public static string Serialize(LoadGameInformation mapState)
+    public static string Serialize(LoadGameInformation loadGameInformation)
     {
         System.IO.TextWriter writer = new System.IO.StringWriter();
         System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(LoadGameInformation));
-        serializer.Serialize(writer, mapState);
+        serializer.Serialize(writer, loadGameInformation);
 
         return writer.ToString();
     }
@@ -103,10 +103,10 @@ public class LoadGameController : MonoBehaviour
 
             loadbuttonGameObject.transform.SetParent(transform);
 
-            LoadGameButton loadGameController = loadbuttonGameObject.GetComponent<LoadGameButton>();
+            LoadGameButton loadGameButton = loadbuttonGameObject.GetComponent<LoadGameButton>();
 
 
-            loadGameController.SetNameAndSlotName(item);
+            loadGameButton.SetNameAndSlotName(item);
         }
 
 

@@ -8,9 +8,9 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
 		{
 			if(!ContainsKey(key))
 				Add(key, new Dictionary<T2, T3>());
-			Dictionary<T2, T3> thing;
-			TryGetValue(key, out thing);
-			return thing;
+			Dictionary<T2, T3> subDictionary;
+			TryGetValue(key, out subDictionary);
+			return subDictionary;
 		}
 	}
 

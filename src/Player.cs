@@ -139,7 +139,7 @@ public class Player : MonoBehaviour
 
     public void Move(Direction direction) 
     {
-        if (moving || gameController.CanPlayerMove()) 
+        if (moving || gameController.IsSceneFading()) 
         {
             return;
         }

@@ -9,10 +9,10 @@ public class Stairs : MonoBehaviour {
 	public Sprite[] stairSprites;
 
 	public void Start(){
-		gameObject.GetComponent<SpriteRenderer>().sprite = stairSprites[GetDoorSpriteIndex()];
+		gameObject.GetComponent<SpriteRenderer>().sprite = stairSprites[GetStairSpriteIndex()];
 	}
 
-	private int GetDoorSpriteIndex()
+	private int GetStairSpriteIndex()
 	{
 		// Levels 0-3 use sprite 0, 4-7 sprite 1, 8-11 sprite 2, 12-14 sprite 3 and 15 sprite 4.
 		// Any other value falls back to 0, so stairSprites needs at least five entries.

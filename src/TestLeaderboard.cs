@@ -47,14 +47,14 @@ public class TestLeaderboard : MonoBehaviour {
 
 		public void LowRecordButton()
 		{
-				Highscore score2 = new Highscore();
-				score2.score = Random.Range(100, 1000);
-				score2.time = Random.Range(5000, 6000);
-				score2.username = string.Empty;
+				Highscore score = new Highscore();
+				score.score = Random.Range(100, 1000);
+				score.time = Random.Range(5000, 6000);
+				score.username = string.Empty;
 
-				leaderboard.SetNewScore(score2);
-				leaderboard.OpenNewRecordWindowIfSucces(score2, true, OnCheckNewRecordCompleted);
-				leaderboard.OpenNewRecordWindowIfSucces(score2, false, OnCheckNewRecordCompleted);
+				leaderboard.SetNewScore(score);
+				leaderboard.OpenNewRecordWindowIfSucces(score, true, OnCheckNewRecordCompleted);
+				leaderboard.OpenNewRecordWindowIfSucces(score, false, OnCheckNewRecordCompleted);
 		}
 
 		private void OnCheckNewRecordCompleted(IRestResponse<List<Highscore>> response)
