@@ -193,8 +193,7 @@ public class GameController : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/" + saveSlot + "_L" + level + ".dat")) {
 			using FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_L" + level + ".dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
-			MapState mapState = serializer.Deserialize (stream) as MapState;
-			return mapState;
+			return serializer.Deserialize (stream) as MapState;
 		}
 		return null;
 	}
@@ -210,8 +209,7 @@ public class GameController : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/" + saveSlot + "_PLAYER.dat")) {
 			using FileStream stream = File.Open (Application.persistentDataPath + "/" + saveSlot + "_PLAYER.dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
-			PlayerState playerState = (PlayerState)serializer.Deserialize (stream);
-			return playerState;
+			return (PlayerState)serializer.Deserialize (stream);
 		}
 		return null;
 	}
@@ -345,8 +343,7 @@ public class GameController : MonoBehaviour
 		if (File.Exists (persistentPath + "/localhighscore.dat")) {
 			using FileStream stream = File.Open (persistentPath + "/localhighscore.dat", FileMode.Open);
 			SharpSerializer serializer = Global.CreateSharpSerializer();
-			Highscore hs = (Highscore)serializer.Deserialize (stream);
-            return hs;
+			return (Highscore)serializer.Deserialize (stream);
         }
         return null;
     }

@@ -132,13 +132,9 @@ public class LoadGameController : MonoBehaviour
         if (System.IO.File.Exists(Application.persistentDataPath + "/LoadStatesInformations.dat"))
         {
             using System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/LoadStatesInformations.dat", System.IO.FileMode.Open);
-            LoadGameInformation deserialized;
-
             var serializer = Global.CreateSharpSerializer();
 
-            deserialized = (LoadGameInformation)serializer.Deserialize(file);
-
-            return deserialized;
+            return (LoadGameInformation)serializer.Deserialize(file);
 
         }
 

@@ -39,7 +39,6 @@ public class MapState
         TextWriter textWriter = new StringWriter();
         XmlSerializer serializer = new XmlSerializer(typeof(MapState));
         serializer.Serialize(textWriter, mapState);
-        var result = textWriter.ToString();
-        return result;
+        return textWriter.ToString();
 	}
 }
